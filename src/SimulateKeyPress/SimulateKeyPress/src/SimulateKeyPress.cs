@@ -33,12 +33,12 @@ namespace TalviDex
         bool LoadSettings()
         {
             //Grab settings path
-            int split = this.Filename.LastIndexOf("\\");
+            int split = this.Filename.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             string modfolder = this.Filename.Remove(split);
             
             //Load keys from File
             //->This handles the loading into the dictionary in X360PadVKEmulate
-            if (!gamePad.LoadVKEmuFromFile(modfolder + "\\SimulateKeyPress.txt"))
+            if (!gamePad.LoadVKEmuFromFile(modfolder + System.IO.Path.DirectorySeparatorChar + "SimulateKeyPress.txt"))
             {
                 return false;
             }
