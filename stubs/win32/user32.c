@@ -1,10 +1,12 @@
 /* Stand-in for Windows' user32: MapVirtualKey (virtual key to scan code, set 1, US layout) and
-   SendInput, which prints each keyboard input it takes instead of handing it to Windows. */
+   SendInput, which prints each keyboard input it takes instead of handing it to Windows. As Windows does,
+   it takes an input with KEYEVENTF_UNICODE as the character in its scan field, whatever its virtual key. */
 #include <stdint.h>
 #include <stdio.h>
 
 #define INPUT_KEYBOARD 1
 #define KEYEVENTF_KEYUP 0x0002
+#define KEYEVENTF_UNICODE 0x0004
 #define MAPVK_VK_TO_VSC 0
 
 typedef struct { uint16_t vk, scan; uint32_t flags, time; void *extra_info; } KEYBDINPUT;
@@ -44,7 +46,9 @@ unsigned int SendInput(unsigned int count, const INPUT *inputs, int size)
         return 0;
     for (unsigned int i = 0; i < count; i++) {
         const KEYBDINPUT *key = &inputs[i].data.keyboard;
-        if (inputs[i].type == INPUT_KEYBOARD)
+        if (inputs[i].type == INPUT_KEYBOARD && (key->flags & KEYEVENTF_UNICODE))
+            printf("SendInput: character 0x%04X %s\n", key->scan, (key->flags & KEYEVENTF_KEYUP) ? "up" : "down");
+        else if (inputs[i].type == INPUT_KEYBOARD)
             printf("SendInput: vk 0x%02X scan 0x%02X %s\n", key->vk, key->scan,
                    (key->flags & KEYEVENTF_KEYUP) ? "up" : "down");
     }

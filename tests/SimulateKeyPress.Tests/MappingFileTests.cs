@@ -43,7 +43,7 @@ namespace SimulateKeyPress.Tests
         }
 
         [Fact]
-        public void UpdateVirtualKeysQueuesACombinationOnlyWhenAllItsButtonsAreDown()
+        public void UpdateVirtualKeysQueuesACombinationOnlyWhenAllItsButtonsAreDownAndAfterThePadIsPluggedBackIn()
         {
             GamePad.SetState(PlayerIndex.One, new GamePadState(true, 0));
             X360PadVKEmulate pad = Load(true, "LB,RB=T,Enter");
@@ -55,6 +55,12 @@ namespace SimulateKeyPress.Tests
             GamePad.SetState(PlayerIndex.One, new GamePadState(true, Buttons.LeftShoulder | Buttons.RightShoulder));
             pad.UpdateVirtualKeys();
             Assert.Same(pad.VKMapping.Values.Single(), Assert.Single(pad.keyPipeLine));
+
+            GamePad.SetState(PlayerIndex.One, new GamePadState(false, 0));
+            pad.UpdateVirtualKeys();
+            GamePad.SetState(PlayerIndex.One, new GamePadState(true, Buttons.LeftShoulder | Buttons.RightShoulder));
+            pad.UpdateVirtualKeys();
+            Assert.Equal(2, pad.keyPipeLine.Count);
         }
     }
 }

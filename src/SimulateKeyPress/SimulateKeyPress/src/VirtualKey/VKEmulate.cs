@@ -100,7 +100,7 @@ namespace TalviDex
             KEYBDINPUT kDInput = new KEYBDINPUT();
             kDInput.Vk = (ushort)keyCode; // The keycode to emulated
             kDInput.Scan = (ushort)scanCode;
-            kDInput.Flags = KEYEVENTF_UNICODE | KEYEVENTF_EXTENDEDKEY; //Key being pressed
+            kDInput.Flags = KEYEVENTF_EXTENDEDKEY; //Key being pressed
             kDInput.Time = 0x00; //Not used
             kDInput.ExtraInfo = IntPtr.Zero; //Not used
 
@@ -113,7 +113,7 @@ namespace TalviDex
             KEYBDINPUT kUInput = new KEYBDINPUT();
             kUInput.Vk = (ushort)keyCode;
             kUInput.Scan = (ushort)scanCode;
-            kUInput.Flags = KEYEVENTF_UNICODE | KEYEVENTF_EXTENDEDKEY | KEYEVENTF_KEYUP; //Key is let go
+            kUInput.Flags = KEYEVENTF_EXTENDEDKEY | KEYEVENTF_KEYUP; //Key is let go
             kUInput.Time = 0x00;
             kUInput.ExtraInfo = IntPtr.Zero;
 
@@ -141,7 +141,7 @@ namespace TalviDex
             KEYBDINPUT kDInput = new KEYBDINPUT();
             kDInput.Vk = (ushort)keyCode; // The keycode to emulated
             kDInput.Scan = (ushort)scanCode;
-            kDInput.Flags = KEYEVENTF_UNICODE | KEYEVENTF_EXTENDEDKEY; //Key being pressed
+            kDInput.Flags = KEYEVENTF_EXTENDEDKEY; //Key being pressed
             kDInput.Time = 0x00; //Not used
             kDInput.ExtraInfo = IntPtr.Zero; //Not used
 
@@ -174,7 +174,7 @@ namespace TalviDex
             KEYBDINPUT kUInput = new KEYBDINPUT();
             kUInput.Vk = (ushort)keyCode;
             kUInput.Scan = (ushort)scanCode;
-            kUInput.Flags = KEYEVENTF_UNICODE | KEYEVENTF_EXTENDEDKEY | KEYEVENTF_KEYUP; //Key is let go
+            kUInput.Flags = KEYEVENTF_EXTENDEDKEY | KEYEVENTF_KEYUP; //Key is let go
             kUInput.Time = 0x00;
             kUInput.ExtraInfo = IntPtr.Zero;
 

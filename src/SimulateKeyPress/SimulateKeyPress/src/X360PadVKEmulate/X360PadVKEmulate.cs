@@ -210,10 +210,9 @@ namespace TalviDex
 
         public void UpdateVirtualKeys()
         {
+            UpdatePadState();
             if (CurrentState.IsConnected)
             {
-                UpdatePadState();
-
                 bool keyActive;
                 foreach (Buttons[] buttonArray in vkMapping.Keys)
                 {
