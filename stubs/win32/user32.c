@@ -46,11 +46,13 @@ unsigned int SendInput(unsigned int count, const INPUT *inputs, int size)
         return 0;
     for (unsigned int i = 0; i < count; i++) {
         const KEYBDINPUT *key = &inputs[i].data.keyboard;
-        if (inputs[i].type == INPUT_KEYBOARD && (key->flags & KEYEVENTF_UNICODE))
-            printf("SendInput: character 0x%04X %s\n", key->scan, (key->flags & KEYEVENTF_KEYUP) ? "up" : "down");
-        else if (inputs[i].type == INPUT_KEYBOARD)
-            printf("SendInput: vk 0x%02X scan 0x%02X %s\n", key->vk, key->scan,
-                   (key->flags & KEYEVENTF_KEYUP) ? "up" : "down");
+        if (inputs[i].type != INPUT_KEYBOARD)
+            continue;
+        if (key->flags & KEYEVENTF_UNICODE)
+            printf("SendInput: character 0x%04X ", key->scan);
+        else
+            printf("SendInput: vk 0x%02X scan 0x%02X ", key->vk, key->scan);
+        puts((key->flags & KEYEVENTF_KEYUP) ? "up" : "down");
     }
     fflush(stdout);
     return count;
