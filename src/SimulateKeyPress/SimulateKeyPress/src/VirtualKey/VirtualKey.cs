@@ -49,8 +49,7 @@ namespace TalviDex
 
         public VirtualKey(Keys key, bool pressOrHold)
         {
-            string temp = key.ToString();
-            string[] splitStr = temp.Split(',');
+            string[] splitStr = key.ToString().Split(',');
 
             if (splitStr.Length > 1)
             {

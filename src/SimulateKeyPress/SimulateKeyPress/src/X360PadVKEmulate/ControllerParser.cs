@@ -129,8 +129,7 @@ namespace TalviDex
                     potentialKey = potentialKey.ToUpper();
                 }
 
-                object temp = kc.ConvertFromString(potentialKey);
-                keyboardKey = (Keys)temp;
+                keyboardKey = (Keys)kc.ConvertFromString(potentialKey);
             }
             catch (NotSupportedException)
             {
@@ -153,10 +152,7 @@ namespace TalviDex
         public string[] CheckForButtonCombo(string potentialCombo)
         {
             //Split here
-            string trimString = potentialCombo;
-            string[] splitKeys = trimString.Split(',');
-
-            return splitKeys;
+            return potentialCombo.Split(',');
         }
         #endregion
     }
